@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Microsoft.Windows.Controls;
 
 using Amazon.SyviTix.DynamoDB.Model;
 using Amazon.SyviTix.Util;
@@ -212,7 +211,7 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
 
         private void OnMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Microsoft.Windows.Controls.DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
+            DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
             ScanCondition condition = row.Item as ScanCondition;
 
             if (condition.HasAttributeName)

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Microsoft.Windows.Controls;
 
 using Amazon.SyviTix.DynamoDB.Model;
 
@@ -122,17 +121,17 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
 
 
             // Refresh the data type and operator cells because they depend on the new attribute
-            Microsoft.Windows.Controls.DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
+            DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
             if (row != null)
             {
                 // Index 1 is the data type column and index 2 the operator column; both depend on
                 // the grid's column order.
-                Microsoft.Windows.Controls.DataGridCell cell = Amazon.SyviTix.CommonUI.DataGridHelper.GetCell(this.DataGridOwner, row, 1);
+                DataGridCell cell = Amazon.SyviTix.CommonUI.DataGridHelper.GetCell(this.DataGridOwner, row, 1);
                 TextBlock block = cell.Content as TextBlock;
                 if(block != null)
                     block.Text = string.Format(ConditionalDataTypeColumn.CellContentStringFormat, condition.DataType.DisplayName);
 
-                Microsoft.Windows.Controls.DataGridCell cell2 = Amazon.SyviTix.CommonUI.DataGridHelper.GetCell(this.DataGridOwner, row, 2);
+                DataGridCell cell2 = Amazon.SyviTix.CommonUI.DataGridHelper.GetCell(this.DataGridOwner, row, 2);
                 block = cell2.Content as TextBlock;
                 if (block != null)
                     block.Text = condition.Operator.DisplayName;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-using Microsoft.Windows.Controls;
 
 using Amazon.SyviTix.DynamoDB.Model;
 
@@ -119,11 +118,11 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
             condition.DataType = _currentEditedControl.SelectedValue as DataTypes;
 
             // Refresh the operator cell because the operator may change with the new data type
-            Microsoft.Windows.Controls.DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
+            DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
             if (row != null)
             {
                 // Index 2 is the operator column; this breaks if the grid's column order changes.
-                Microsoft.Windows.Controls.DataGridCell cell = Amazon.SyviTix.CommonUI.DataGridHelper.GetCell(this.DataGridOwner, row, 2);
+                DataGridCell cell = Amazon.SyviTix.CommonUI.DataGridHelper.GetCell(this.DataGridOwner, row, 2);
                 TextBlock block = cell.Content as TextBlock;
                 // This assumes the condition still has an operator after the type change.
                 if (block != null)
@@ -138,7 +137,7 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
 
         private void OnMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Microsoft.Windows.Controls.DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
+            DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
             ScanCondition condition = row.Item as ScanCondition;
 
             if (condition.HasAttributeName)

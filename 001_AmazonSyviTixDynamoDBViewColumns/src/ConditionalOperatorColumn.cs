@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Microsoft.Windows.Controls;
 
 using Amazon.SyviTix.DynamoDB.Model;
 
@@ -122,7 +121,7 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
             condition.Operator = _currentEditedControl.SelectedValue as ConditionsTypes;
             
             // Refresh the row so it shows the new operator
-            Microsoft.Windows.Controls.DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
+            DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
             if (row != null)
                 row.InvalidateVisual();
 
@@ -134,7 +133,7 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
 
         private void OnMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Microsoft.Windows.Controls.DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
+            DataGridRow row = Amazon.SyviTix.CommonUI.DataGridHelper.GetSelectedRow(this.DataGridOwner);
             // This relies on the clicked row being the selected one; with no selected row this
             // would throw.
             ScanCondition condition = row.Item as ScanCondition;

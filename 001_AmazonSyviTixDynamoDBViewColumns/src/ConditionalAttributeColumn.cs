@@ -102,12 +102,12 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
             condition.AttributeName = _currentEditedControl.Text;
 
             // Set the type so the query is useful by default
-            KeySchema schema = _controller.Model.TableDescription.KeySchema;
-            if (condition.AttributeName == schema.HashKeyElement.AttributeName)
+            KeySchema schema = _controller.Model.TableDescription != null ? _controller.Model.TableDescription.KeySchema : null;
+            if (schema != null && condition.AttributeName == schema.HashKeyElement.AttributeName)
             {
                 condition.SetDataType(schema.HashKeyElement.AttributeType);
             }
-            else if (schema.RangeKeyElement != null && condition.AttributeName == schema.RangeKeyElement.AttributeName)
+            else if (schema != null && schema.RangeKeyElement != null && condition.AttributeName == schema.RangeKeyElement.AttributeName)
             {
                 condition.SetDataType(schema.RangeKeyElement.AttributeType);
             }

@@ -70,13 +70,12 @@ namespace Amazon.SyviTix.DynamoDB.View.Columns
 
             IEnumerable<DataTypes> source = null;
 
-            // Unlike the attribute column, this assumes the table description and key schema are
-            // already loaded.
-            KeySchema schema = _controller.Model.TableDescription.KeySchema;
+            // While the table description or key schema is not loaded, no attribute counts as a key.
+            KeySchema schema = _controller.Model.TableDescription != null ? _controller.Model.TableDescription.KeySchema : null;
             // Key attributes may only be compared as key data types; any other attribute gets the
             // wider attribute type list. Matching is by exact, case-sensitive name.
-            if (string.Equals(condition.AttributeName, schema.HashKeyElement.AttributeName) ||
-                (schema.RangeKeyElement != null && string.Equals(condition.AttributeName, schema.RangeKeyElement.AttributeName)))
+            if (schema != null && (string.Equals(condition.AttributeName, schema.HashKeyElement.AttributeName) ||
+                (schema.RangeKeyElement != null && string.Equals(condition.AttributeName, schema.RangeKeyElement.AttributeName))))
             {
                 // This branch and the next one always set a source, so the else branch below never
                 // runs here.

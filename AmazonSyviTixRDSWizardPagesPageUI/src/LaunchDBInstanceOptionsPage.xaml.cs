@@ -200,12 +200,12 @@ namespace Amazon.SyviTix.RDS.WizardPages.PageUI
             {
                 // The placeholder goes in first so it stays at index 0, which the AvailabilityZone
                 // getter skips.
-                Amazon.EC2.Model.AvailabilityZone realAC = new Amazon.EC2.Model.AvailabilityZone().WithZoneName("No preference");
-                this._availabilityZones.Add(realAC);
+                Amazon.EC2.Model.AvailabilityZone noPreferenceSelection = new Amazon.EC2.Model.AvailabilityZone().WithZoneName("No preference");
+                this._availabilityZones.Add(noPreferenceSelection);
 
-                foreach (var group in value)
+                foreach (var zone in value)
                 {
-                    this._availabilityZones.Add(group);
+                    this._availabilityZones.Add(zone);
                 }
 
                 // Index 0 is the "No preference" entry. The AvailabilityZone getter treats it as
